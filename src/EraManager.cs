@@ -1,4 +1,3 @@
-using Pet;
 using System.Collections;
 using UnityEngine;
 
@@ -686,7 +685,7 @@ public class EraManager : MonoBehaviour {
 
 	public void NextEra() {
 		SoundPlayer.Instance.PlaySound(SoundPlayer.Instance.sounds["NewEra"]);
-		neweraPopup.SetActive(true);
+		Instantiate(neweraPopup, hoodContainer);
 
 		if (Analytics.Instance) {
 			Analytics.Instance.AddLog(new AnalitycsEvent("EraComplete_" + replays + "_" + eraNum));
