@@ -47,6 +47,11 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
+        public override string ToString()
+        {
+            return name + " (" + GetType().FullName + ")";
+        }
+
         internal Object RawCopy()
         {
             return (Object)MemberwiseClone();
