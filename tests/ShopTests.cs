@@ -100,7 +100,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void AdsShowThroughTheStandIns()
+    public void AdMobShowsBannersInterstitialsAndVideos()
     {
         NewGame();
         Assert.Contains("[ads] banner requested", Play.Log());
