@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace GameToolkit.Localization
 {
-    public class LocalizedAssetBase : ScriptableObject
+    public class LocalizedAssetBase : Object
     {
         public string value;
     }

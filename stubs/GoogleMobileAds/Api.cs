@@ -32,7 +32,6 @@ namespace GoogleMobileAds.Api
     public class AdRequest
     {
         public const string TestDeviceSimulator = "SIMULATOR";
-        public List<string> testDevices = new List<string>();
         public Dictionary<string, string> extras = new Dictionary<string, string>();
 
         public override string ToString()
@@ -51,7 +50,6 @@ namespace GoogleMobileAds.Api
 
             public Builder AddTestDevice(string device)
             {
-                request.testDevices.Add(device);
                 return this;
             }
 

@@ -70,10 +70,6 @@ namespace UnityEngine
     {
     }
 
-    public class ScriptableObject : Object
-    {
-    }
-
     /// <summary>
     /// No sound device: playing a clip writes its name to the log, unless the source is muted.
     /// </summary>

@@ -56,11 +56,6 @@ namespace UnityEngine
         {
             return a * d;
         }
-
-        public override string ToString()
-        {
-            return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ", " + z.ToString("0.00") + ")";
-        }
     }
 
     public struct Quaternion
@@ -98,26 +93,6 @@ namespace UnityEngine
         public static Color yellow
         {
             get { return new Color(1, 0.92f, 0.016f); }
-        }
-
-        public static bool operator ==(Color a, Color b)
-        {
-            return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a;
-        }
-
-        public static bool operator !=(Color a, Color b)
-        {
-            return !(a == b);
-        }
-
-        public override bool Equals(object o)
-        {
-            return o is Color c && this == c;
-        }
-
-        public override int GetHashCode()
-        {
-            return r.GetHashCode() ^ g.GetHashCode() ^ b.GetHashCode();
         }
     }
 
