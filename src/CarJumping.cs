@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// A car on the track, the hero or the rival. It stands at its place plus its push deltaPlayerX,
-/// which eases back over time, and jumps once when isJump is raised.
+/// which eases back over time, and jumps once when isJump is raised. Only the hero's wheels stop,
+/// and only in the tutorial.
 /// </summary>
 public class CarJumping : MonoBehaviour
 {
@@ -32,7 +33,7 @@ public class CarJumping : MonoBehaviour
         shownY = y;
 
         // In the tutorial the hero's motion stops when the move of its last tap ends.
-        if (wasTutorialMoving && !GameController.Instance.isTutorialAnimatorActive)
+        if (GameController.Instance.hero == this && wasTutorialMoving && !GameController.Instance.isTutorialAnimatorActive)
         {
             NoAnimator();
         }
@@ -41,7 +42,7 @@ public class CarJumping : MonoBehaviour
         Wheels wheels = GetComponentInChildren<Wheels>();
         for (int i = 0; wheels && i < wheels.wheels.Length; i++)
         {
-            wheels.wheels[i].enabled = isAnimated;
+            wheels.wheels[i].enabled = isAnimated || !GameController.Instance.isTutorial;
         }
     }
 

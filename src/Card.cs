@@ -7,6 +7,18 @@ public class Card : MonoBehaviour
     [SerializeField] GameObject replayMark;
     [SerializeField] UILabel charInfo;
 
+    /// <summary>
+    /// Shows what was saved: the replay mark and, on the first card of an era, its upgrade count.
+    /// </summary>
+    void Start()
+    {
+        AfterApocReset();
+        if (cardIndex % 5 == 0)
+        {
+            UpdateCharInfo(PlayerPrefs.GetInt("CharUpgradesAvailable" + (cardIndex / 5 + 1), 0));
+        }
+    }
+
     void OnClick()
     {
         CardManager.Instance.OpenCardInfo(cardIndex, (int)type);

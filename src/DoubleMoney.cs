@@ -8,6 +8,7 @@ public class DoubleMoney : MonoBehaviour
 {
     [SerializeField] float duration = 300;
     bool isWaiting;
+    float timeLeft;
 
     void OnEnable()
     {
@@ -30,18 +31,29 @@ public class DoubleMoney : MonoBehaviour
         if (isWaiting)
         {
             isWaiting = false;
-            GameController.Instance.StartCoroutine(X2());
+            bool isRunning = timeLeft > 0;
+            timeLeft += duration;
+            if (!isRunning)
+            {
+                GameController.Instance.StartCoroutine(X2());
+            }
         }
     }
 
     /// <summary>
-    /// Runs on GameController, so the x2 lasts when the ad menu is closed.
+    /// Runs on GameController, so the x2 lasts when the ad menu is closed. A video while it runs
+    /// adds its time, and the x2 ends once, when all the time is used.
     /// </summary>
     IEnumerator X2()
     {
         GameController.Instance.ApplyX2Money(2);
         UIController.Instance.UpdateBonusText(2);
-        yield return new WaitForSeconds(duration);
+        while (timeLeft > 0)
+        {
+            yield return null;
+            timeLeft -= Time.deltaTime;
+        }
+        timeLeft = 0;
         GameController.Instance.ApplyX2Money(1);
         UIController.Instance.UpdateBonusText(1);
     }

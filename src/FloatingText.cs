@@ -9,7 +9,8 @@ public class FloatingText : MonoBehaviour
 
     /// <summary>
     /// Credits the tap's gold and floats the amount up from the tap, in the crit colour for a crit;
-    /// a pooled coin flies to the money counter while the pool has one.
+    /// a pooled coin flies to the money counter while the pool has one. With effects off there is
+    /// no tap sprite and no coin.
     /// </summary>
     public void FloatingTap(bool crit)
     {
@@ -20,6 +21,10 @@ public class FloatingText : MonoBehaviour
         if (crit)
         {
             label.color = critColor;
+        }
+        if (!SettingsManager.Instance.isEffect)
+        {
+            return;
         }
         Instantiate(tapPrefab, transform);
         if (coinTweener.inactiveCoins.Count > 0)

@@ -53,7 +53,7 @@ public class SettingsManager : MonoBehaviour
 
     private void SaveM()
     {
-        // Only music mutes the SoundPlayer. The effects flag is stored but not applied here.
+        // Only music mutes the SoundPlayer. The effects flag is read by FloatingText.
         SoundPlayer.Instance.MuteSounds(!isMusic);
         if (isMusic)
         {

@@ -39,7 +39,7 @@ public static class Program
     }
 
     /// <summary>
-    /// wait S | click NAME | call Type.Method args… | show
+    /// wait S | click NAME | hide NAME | call Type.Method args… | show
     /// </summary>
     public static void Run(string[] words)
     {
@@ -49,12 +49,21 @@ public static class Program
                 Host.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
                 break;
             case "click":
+            case "hide":
                 GameObject target = Host.Live().FirstOrDefault(go => go.name == words[1]);
                 if (target == null)
                 {
                     throw new ArgumentException("no active object " + words[1]);
                 }
-                target.SendMessage("OnClick");
+                if (words[0] == "click")
+                {
+                    target.SendMessage("OnClick");
+                }
+                else
+                {
+                    // What a close button wired in the inspector does.
+                    target.SetActive(false);
+                }
                 break;
             case "call":
                 object result = Call(words[1], words.Skip(2).ToArray());
@@ -106,11 +115,13 @@ public static class Program
     }
 
     /// <summary>
-    /// The screen as text: each active label with text, then the active panels and popups.
+    /// The screen as text: each active label with text, whether the cars' wheels turn, then the
+    /// tap sprites and coins on screen, and the active panels and popups.
     /// </summary>
     static void Show()
     {
         List<string> panels = new List<string>();
+        List<string> effects = new List<string>();
         foreach (GameObject go in Host.Live())
         {
             UILabel label = go.GetComponent<UILabel>();
@@ -118,11 +129,21 @@ public static class Program
             {
                 Console.WriteLine(go.name + ": " + label.text);
             }
+            Wheels wheels = go.GetComponent<Wheels>();
+            if (wheels != null)
+            {
+                Console.WriteLine(go.transform.parent.name + " wheels: " + (wheels.wheels[0].enabled ? "turning" : "still"));
+            }
+            if (go.GetComponent<TapAnimation>() != null || go.GetComponent<CoinJump>() != null)
+            {
+                effects.Add(go.name);
+            }
             if (go.name.Contains("Panel") || go.name.Contains("Popup") || go.name.Contains("Menu") || go.name.EndsWith("Tab"))
             {
                 panels.Add(go.name);
             }
         }
+        Console.WriteLine("effects: " + string.Join(", ", effects));
         Console.WriteLine("panels: " + string.Join(", ", panels));
     }
 }

@@ -63,6 +63,14 @@ public class CollectionTests
         Assert.Null(Play.Find("ChooseButton"));
         Play.Restart();
         Assert.Equal("W3Hero(Clone)", Play.Car(GameController.Instance.hero));
+        Play.Do("call UIController.ShowTab 4");
+        Play.Wait(0.1f);
+        GameObject[] cards = CardManager.Instance.cards;
+        Assert.Equal("1", cards[0].GetComponentInChildren<UILabel>().text);
+        int[] wonAgain = Enumerable.Range(0, cards.Length).Where(i => PlayerPrefs.GetInt("Card" + (i + 1), 0) == 1).ToArray();
+        int[] marked = Enumerable.Range(0, cards.Length).Where(i => Play.Field<GameObject>(cards[i].GetComponent<Card>(), "replayMark").activeSelf).ToArray();
+        Assert.NotEmpty(wonAgain);
+        Assert.Equal(wonAgain, marked);
     }
 
     [Fact]

@@ -56,6 +56,26 @@ public class RaceTests
     }
 
     [Fact]
+    public void TutorialStopsOnlyTheHerosWheelsBetweenTaps()
+    {
+        NewGame();
+        Play.Do("call GameController.TapMoneyPlayer");
+        Play.Wait(0.1f);
+        Assert.True(WheelTurns(gc.hero));
+        Play.Wait(3);
+        Assert.False(WheelTurns(gc.hero));
+        Assert.True(WheelTurns(gc.enemy));
+        Play.SkipTutorial();
+        Play.Wait(0.1f);
+        Assert.True(WheelTurns(gc.hero));
+    }
+
+    static bool WheelTurns(CarJumping car)
+    {
+        return car.GetComponentInChildren<Wheels>().wheels[0].enabled;
+    }
+
+    [Fact]
     public void TutorialGivesGoldOnTheFifthTapAndEndsForGood()
     {
         NewGame();
@@ -210,6 +230,26 @@ public class RaceTests
         Restart();
         Play.Do("call GameController.TapMoneyPlayer");
         Assert.Equal(0, Play.Count("[sound] Tap"));
+    }
+
+    [Fact]
+    public void EffectsOffKeepsTheTapGoldButNotItsSpriteAndCoin()
+    {
+        NewGame();
+        Play.Do("call SettingsManager.ToggleEffectsOff");
+        Restart();
+        CoinTweener coins = Play.Find("Coins").GetComponent<CoinTweener>();
+        gc.critChance = 0;
+        Play.Do("call GameController.TapMoneyPlayer");
+        Assert.Equal(2, gc.money, 3);
+        Assert.Equal("+2", Play.Text("TapGold(Clone)"));
+        Assert.Null(Play.Find("TapEffect(Clone)"));
+        Assert.Empty(coins.activeCoins);
+
+        Play.Do("call SettingsManager.ToggleEffectsOn");
+        Play.Do("call GameController.TapMoneyPlayer");
+        Assert.NotNull(Play.Find("TapEffect(Clone)"));
+        Assert.Single(coins.activeCoins);
     }
 
     [Fact]

@@ -136,6 +136,9 @@ public class ShopTests
         gc = GameController.Instance;
         Play.Wait(181);
         Assert.NotNull(Play.Find("DeLorian"));
+        Play.Do("hide DeLorian");
+        Play.Wait(180);
+        Assert.NotNull(Play.Find("DeLorian"));
         Play.Do("call AdsManager.OpenAdvPopup true");
 
         float chest = gc.moneySmallMultiplier * gc.globalPassiveBoost * 500 + gc.money;
@@ -152,7 +155,11 @@ public class ShopTests
         Assert.Equal("X2.00", Play.Text("Bonus"));
         Play.Do("call GameController.TapMoneyPlayer");
         Assert.Equal(2 * 2 * gc.globalPassiveBoost, gc.money - money, 1);
-        Play.Wait(301);
+        Play.Wait(200);
+        Play.Do("click DoubleMoney");
+        Play.Wait(399);
+        Assert.Equal("X2.00", Play.Text("Bonus"));
+        Play.Wait(2);
         Assert.Equal("X1.00", Play.Text("Bonus"));
     }
 
