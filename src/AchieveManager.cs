@@ -37,6 +37,9 @@ public class AchieveManager : MonoBehaviour
     private void Awake()
     {
         Instance = this;
+        // 12 is the number of Type values. Rows stay null until the coroutine makes them, so calls
+        // made before then, even from another Awake or Start, are ignored below.
+        achieves = new Achieve[12];
     }
 
     public GameToolkit.Localization.LocalizedAssetBase[] textAssets; 
@@ -83,9 +86,6 @@ public class AchieveManager : MonoBehaviour
 
     private void Start()
     {
-        // 12 is the number of Type values. Rows stay null until the coroutine makes them, so early
-        // calls are ignored below.
-        achieves = new Achieve[12];
         cardDelay = new WaitForSeconds(0.01f);
         StartCoroutine(InstantiateAchOptimized());
         par.Reposition();

@@ -311,11 +311,13 @@ public class AdMob : MonoBehaviour
                 return new AdRequest.Builder()
                                 .AddTestDevice(AdRequest.TestDeviceSimulator)
                                 .AddTestDevice("A8DA25793822897B87D59C162F439BDB")
+                                .AddExtra("max_ad_content_rating", adsContentRating.ToString())
                                 .Build();
             }
             else
             {
                 return new AdRequest.Builder()
+                                .AddExtra("max_ad_content_rating", adsContentRating.ToString())
                                 .Build();
             }
 
@@ -345,7 +347,7 @@ public class AdMob : MonoBehaviour
         {
             if (!useVideoAdsIsteadOfInterstitial)
             {
-                if (interstitial.IsLoaded())
+                if (interstitial != null && interstitial.IsLoaded())
                 {
                     intBannerCanShow = false;
                     interstitial.Show();
@@ -403,7 +405,7 @@ public class AdMob : MonoBehaviour
 
     public void ShowNormalBanner()
     {
-        if (useNormalBanner)
+        if (useNormalBanner && bannerView != null)
         {
             bannerView.Show();
             normalBannerShowed = true;
@@ -477,6 +479,10 @@ public class AdMob : MonoBehaviour
     IEnumerator TryToLoadNormalBanner()
 	{
         yield return new WaitForSecondsRealtime(bannersCheckTime);
+        if (adsDisabled)
+        {
+            yield break;
+        }
         Debug.Log("Try To Load Normal Banner...");
         RequestBanner();
     }

@@ -123,7 +123,7 @@ public class CardManager : MonoBehaviour
             card_.GetComponent<Card>().cardIndex = i;
             if (i % 5 != 0)
             {
-                card_.GetComponent<Card>().type = (Type)((i % 4) + 1);
+                card_.GetComponent<Card>().type = (Type)(i % 5);
             }
             cards[i] = card_;
             if (PlayerPrefs.HasKey("Card" + (i + 1)))

@@ -66,20 +66,22 @@ public class UIController : MonoBehaviour
     }
 
     WaitForSeconds hallowDelay = new WaitForSeconds(1f);
+    bool hallowWanted;
     /// <summary>
-    /// Waits one second before showing the backdrop; hiding happens at once in SetBackFromHallow.
+    /// Waits one second before showing the backdrop, unless a hide came meanwhile; hiding happens
+    /// at once in SetBackFromHallow.
     /// </summary>
     private IEnumerator SetHallow(bool f)
     {
         yield return hallowDelay;
-        if (hallowBack.activeInHierarchy != f)
+        if (hallowWanted == f && hallowBack.activeInHierarchy != f)
             hallowBack.SetActive(f);
     }
 
     public void SetBackFromHallow(bool f)
     {
-        // Only showing is delayed. A hide issued while a show is still waiting is undone when the
-        // wait ends.
+        // Only showing is delayed. A hide issued while a show is still waiting cancels that show.
+        hallowWanted = f;
         if (f)
             StartCoroutine(SetHallow(f));
         else

@@ -11,18 +11,18 @@ public class CollectionTests
         CardManager cards = CardManager.Instance;
         Assert.Equal(110, cards.cards.Count(c => c));
         Assert.Equal("Card1", cards.cards[0].GetComponent<UI2DSprite>().sprite2D.name);
-        Assert.Null(cards.cards[4].GetComponent<UI2DSprite>().sprite2D);
+        Assert.Null(cards.cards[1].GetComponent<UI2DSprite>().sprite2D);
 
         float speed = GameController.Instance.playerBoost;
-        cards.UnlockByIndex(4);
-        cards.UnlockByIndex(4);
+        cards.UnlockByIndex(1);
+        cards.UnlockByIndex(1);
         Assert.Equal(5, cards.bonuses[1]);
         Assert.Equal(5, PlayerPrefs.GetInt("CardBonus1"));
         Assert.Equal(speed * 1.05f, GameController.Instance.playerBoost, 3);
 
         Play.Restart();
         Assert.Equal(5, CardManager.Instance.bonuses[1]);
-        Assert.Equal("Card5", CardManager.Instance.cards[4].GetComponent<UI2DSprite>().sprite2D.name);
+        Assert.Equal("Card2", CardManager.Instance.cards[1].GetComponent<UI2DSprite>().sprite2D.name);
     }
 
     [Fact]
@@ -33,7 +33,7 @@ public class CollectionTests
         CardManager.Instance.cards[7].SendMessage("OnClick");
         Play.Wait(0.1f);
         Assert.Equal("EmptyCard", Play.Find("CardPicture").GetComponent<UI2DSprite>().sprite2D.name);
-        Assert.Equal("Gold +10%", Play.Text("CardBonus"));
+        Assert.Equal("Crit +1%", Play.Text("CardBonus"));
         Play.Do("click CardInfoPopup(Clone)");
         Play.Wait(0.1f);
         Assert.Null(Play.Find("CardInfoPopup(Clone)"));

@@ -103,7 +103,7 @@ public class ShopTests
     public void AdMobShowsBannersInterstitialsAndVideos()
     {
         NewGame();
-        Assert.Contains("[ads] banner requested", Play.Log());
+        Assert.Contains("[ads] banner requested max_ad_content_rating=G", Play.Log());
         Play.Do("call EraManager.CheatNext");
         Play.Do("call EraManager.CheatNext");
         Play.Wait(2.1f);
