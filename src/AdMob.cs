@@ -45,6 +45,7 @@ public class AdMob : MonoBehaviour
 	string simpleVideoZoneID = "video";
 
 	[Header("Keys")]
+	public string appID = string.Empty;
 	public string normalBannerID = string.Empty;
 	public string interstitialBannerID = string.Empty;
 	public string rewardedBasedVideoID = string.Empty;
@@ -270,7 +271,7 @@ public class AdMob : MonoBehaviour
         // Called when the ad click caused the user to leave the application.
         bannerView.OnAdLeavingApplication += HandleAdLeftApplication;
 
-        MobileAds.Initialize(adUnitId);
+        MobileAds.Initialize(appID);
         bannerView.LoadAd(createAdRequest());
     }
 
