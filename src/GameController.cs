@@ -82,8 +82,7 @@ public class GameController : MonoBehaviour
 
     public bool isTutorialAnimatorActive;
 
-    public float globalTime
-            ;
+    public float globalTime;
     WaitForSeconds playerDelay;
     WaitForSeconds speedDelay;
 
@@ -220,9 +219,6 @@ public class GameController : MonoBehaviour
             GameUI.ShowTutorial(true);
             hero.NoAnimator();
         }
-        else
-        {
-        }
 
         AdMob.OnRewardedVideoShown += AfterAds;
         AdMob.OnRewardedVideoNotShown += AbortedAds;
@@ -245,7 +241,7 @@ public class GameController : MonoBehaviour
     {
         // Only the larger of the two crit sources counts, and they do not stack. The card bonus is
         // added in percentage points, matching the 0 to 100 roll in TapMoney.
-        critChance = critBase + Mathf.Max(crit1, crit2) + CardManager.Instance.bonuses[2] / 1;
+        critChance = critBase + Mathf.Max(crit1, crit2) + CardManager.Instance.bonuses[2];
     }
 
     /// <summary>
@@ -345,17 +341,9 @@ public class GameController : MonoBehaviour
     {
         SoundPlayer.Instance.PlaySound(SoundPlayer.Instance.sounds["Prize"]);
         float adsValue = moneySmallMultiplier * globalPassiveBoost * val;
-        float buffer = money + adsValue;
         StatisticsManager.Instance.AddStat(StatisticsManager.Type.totalGold, adsValue);
         AchieveManager.Instance.AddLevel(AchieveManager.Type.TotalGold, adsValue);
-        if (money < 10000)
-        {
-            money = buffer;
-        }
-        else
-        {
-            money = buffer;
-        }
+        money += adsValue;
         Save();
         UpdateCurrencyGold();
     }
@@ -372,17 +360,9 @@ public class GameController : MonoBehaviour
     public void AddTapMoney(float x = 1f)
     {
         float adsValue = x2 * moneySmallMultiplier * globalPassiveBoost * x;
-        float buffer = money + adsValue;
         StatisticsManager.Instance.AddStat(StatisticsManager.Type.totalGold, adsValue);
         AchieveManager.Instance.AddLevel(AchieveManager.Type.TotalGold, adsValue);
-        if (money < 10000)
-        {
-            money = buffer;
-        }
-        else
-        {
-            money = buffer;
-        }
+        money += adsValue;
         Save();
         UpdateCurrencyGold();
     }
@@ -423,7 +403,7 @@ public class GameController : MonoBehaviour
             StartCoroutine(SpeedReductionOptimized((int)((50 + upgrades[0].level / 10f) * (1 + CardManager.Instance.bonuses[3] / 100f)), 0.00176f, 2));
             if (hero.deltaPlayerX < 200)
             {
-                StartCoroutine(PlayerRightOptimized(2 / 1f));
+                StartCoroutine(PlayerRightOptimized(2f));
             }
         }
 
