@@ -91,7 +91,7 @@ public class EraManager : MonoBehaviour {
 	WaitForSeconds nextDelay = new WaitForSeconds(0.05f);
 	WaitForSeconds nextLongDelay = new WaitForSeconds(2f);
 	WaitForSeconds adsDelay = new WaitForSeconds(2f);
-	WaitForSeconds seletorDelay = new WaitForSeconds(3f);
+	WaitForSeconds selectorDelay = new WaitForSeconds(3f);
 
 	int userHeroIndex = -1;
 
@@ -416,15 +416,15 @@ public class EraManager : MonoBehaviour {
 	/// 1, so ApplyNewCars always has valid assets even before the next era finishes loading.
 	/// </summary>
 	void PreloadCars() {
-		GameObject eI = Resources.Load("EraInfo/Era" + (eraNum + 1)) as GameObject;
-		EraInfo i = eI.GetComponent<EraInfo>();
+		GameObject eraInfoPrefab = Resources.Load("EraInfo/Era" + (eraNum + 1)) as GameObject;
+		EraInfo eraInfo = eraInfoPrefab.GetComponent<EraInfo>();
 
-		res_hero = i.hero;
-		res_enemy[0] = i.enemy1;
-		res_enemy[1] = i.enemy2;
-		res_mini = i.mini;
-		res_boss = i.boss;
-		locAtlasPrefab = i.location;
+		res_hero = eraInfo.hero;
+		res_enemy[0] = eraInfo.enemy1;
+		res_enemy[1] = eraInfo.enemy2;
+		res_mini = eraInfo.mini;
+		res_boss = eraInfo.boss;
+		locAtlasPrefab = eraInfo.location;
 
 		if (!isIos) {
 			spritesFor1[0] = Resources.Load<Sprite>("LocationsOriginal/Location" + (eraNum + 1) + "/Backgrond1_1");
@@ -522,10 +522,10 @@ public class EraManager : MonoBehaviour {
 		StartCoroutine(LoadNext(isStart));
 	}
 
-	void LoadEraResources(bool isH, bool isX = false) {
-		if (isX) {
+	void LoadEraResources(bool isHallow, bool isXmas = false) {
+		if (isXmas) {
 			ApplyXmasAtlas();
-		} else if (isH) {
+		} else if (isHallow) {
 			ApplyHallowAtlas();
 		} else {
 			ApplyEraAtlas();
@@ -624,7 +624,7 @@ public class EraManager : MonoBehaviour {
 		// maxLevel 100 gives 50.
 		foreach (UpgradeManager.UpgradeInfo u in UpgradeManager.Instance.upgradeInfos) {
 			if (u.link.group != UpgradeManager.Group.pets) {
-				u.link.level = eraNum * (u.maxLevel) / 20;
+				u.link.level = eraNum * u.maxLevel / 20;
 				u.link.BuyBoost(1);
 			}
 		}
@@ -637,7 +637,7 @@ public class EraManager : MonoBehaviour {
 		CheatEra(-1);
 		foreach (UpgradeManager.UpgradeInfo u in UpgradeManager.Instance.upgradeInfos) {
 			if (u.link.group != UpgradeManager.Group.pets) {
-				u.link.level = eraNum * (u.maxLevel) / 20;
+				u.link.level = eraNum * u.maxLevel / 20;
 				u.link.BuyBoost(1);
 			}
 		}
@@ -677,7 +677,7 @@ public class EraManager : MonoBehaviour {
 	}
 
 	IEnumerator Selector() {
-		yield return seletorDelay;
+		yield return selectorDelay;
 		uiController.ShowPlanetButton(true);
 		UIController.Instance.ShowChoicePanel(true);
 		CardManager.Instance.ChooseIsActive();
@@ -774,11 +774,11 @@ public class EraManager : MonoBehaviour {
 			if (eraNum > 0) {
 				// The replay offset is divided by 11 before being added, since requiredLevel
 				// values are in units of 11 levels.
-				previousRequired = requiredLevel[eraNum - 1] + totalLevels * (replays - 1) / (11);
+				previousRequired = requiredLevel[eraNum - 1] + totalLevels * (replays - 1) / 11;
 			}
 
 			if (lastEraStatus <= 0) {
-				uiController.UpdateEraStatus(currentLevel, requiredLevel[eraNum] + totalLevels * (replays - 1) / (11), previousRequired);
+				uiController.UpdateEraStatus(currentLevel, requiredLevel[eraNum] + totalLevels * (replays - 1) / 11, previousRequired);
 				lastEraStatus = 0.2f;
 			}
 		}
