@@ -365,10 +365,10 @@ public class UIController : MonoBehaviour
     /// </summary>
     public void UpdateEraStatus(int val, int levelRequired, int prevLev)
     {
-        eraArrow.fillAmount = (float)(val % 11) / 10f;
-        eraCircle.fillAmount = 1f - (float)((val / 11) - prevLev) / (levelRequired - prevLev);
+        eraArrow.fillAmount = val % 11 / 10f;
+        eraCircle.fillAmount = 1f - (float)(val / 11 - prevLev) / (levelRequired - prevLev);
 
-        if (((val / 11)) > 0)
+        if (val / 11 > 0)
         {
             curLevel.text = (val / 11).ToString();
         }
@@ -385,8 +385,8 @@ public class UIController : MonoBehaviour
     /// </summary>
     public void UpdateSpecialStatus(int val)
     {
-        eraArrow.fillAmount = (float)(val % 11) / 10f;
-        eraCircle.fillAmount = 1 - (float)((val / 11) % 5) / 5;
+        eraArrow.fillAmount = val % 11 / 10f;
+        eraCircle.fillAmount = 1 - (float)(val / 11 % 5) / 5;
 
         curLevel.text = (val / 11 + 1).ToString();
         nextLevel.text = "5";
@@ -411,8 +411,8 @@ public class UIController : MonoBehaviour
         if (enemyPos < 0)
             enemyPos = 0;
 
-            // Maps fraction 0..1 to x from -width/2 to +width/2 on the bar.
-            newHeroX = -raceStatus.localSize.x / 2 + raceStatus.fillAmount * raceStatus.localSize.x;
+        // Maps fraction 0..1 to x from -width/2 to +width/2 on the bar.
+        newHeroX = -raceStatus.localSize.x / 2 + raceStatus.fillAmount * raceStatus.localSize.x;
         // Faces only move forward; a smaller x is ignored until ResetPositions.
         if (newHeroX > oldHeroX)
         {
@@ -420,7 +420,7 @@ public class UIController : MonoBehaviour
             oldHeroX = newHeroX;
         }
 
-            newEnemyX = -raceStatus.localSize.x / 2 + enemyPos * raceStatus.localSize.x;
+        newEnemyX = -raceStatus.localSize.x / 2 + enemyPos * raceStatus.localSize.x;
         if (newEnemyX > oldEnemyX)
         {
             enemyFace.transform.localPosition = new Vector3(newEnemyX, -22.5f, 0);
