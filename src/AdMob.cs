@@ -3,10 +3,6 @@ using System.Collections;
 using GoogleMobileAds.Api;
 using UnityEngine.Advertisements;
 
-
-#if UNITY_IOS && !UNITY_EDITOR
-#endif
-
 public sealed class MonoPInvokeCallbackAttribute : System.Attribute
 {
 	public MonoPInvokeCallbackAttribute(System.Type type)
@@ -305,40 +301,19 @@ public class AdMob : MonoBehaviour
 
 	AdRequest createAdRequest()
 	{
-        if (adsContentRating == AdsRating.G)
+        if (isTesting)
         {
-            if (isTesting)
-            {
-                return new AdRequest.Builder()
-                                .AddTestDevice(AdRequest.TestDeviceSimulator)
-                                .AddTestDevice("A8DA25793822897B87D59C162F439BDB")
-                                .AddExtra("max_ad_content_rating", adsContentRating.ToString())
-                                .Build();
-            }
-            else
-            {
-                return new AdRequest.Builder()
-                                .AddExtra("max_ad_content_rating", adsContentRating.ToString())
-                                .Build();
-            }
-
+            return new AdRequest.Builder()
+                            .AddTestDevice(AdRequest.TestDeviceSimulator)
+                            .AddTestDevice("A8DA25793822897B87D59C162F439BDB")
+                            .AddExtra("max_ad_content_rating", adsContentRating.ToString())
+                            .Build();
         }
         else
         {
-            if (isTesting)
-            {
-                return new AdRequest.Builder()
-                                .AddTestDevice(AdRequest.TestDeviceSimulator)
-                                .AddTestDevice("A8DA25793822897B87D59C162F439BDB")
-                                    .AddExtra("max_ad_content_rating", adsContentRating.ToString())
-                                    .Build();
-            }
-            else
-            {
-                return new AdRequest.Builder()
+            return new AdRequest.Builder()
                             .AddExtra("max_ad_content_rating", adsContentRating.ToString())
                             .Build();
-            }
         }
 	}
 
