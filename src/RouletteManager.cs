@@ -17,17 +17,14 @@ public class RouletteManager : MonoBehaviour
     private void OnEnable()
     {
         // Assumes items has at least as many entries as prizes; indexes are paired one to one.
-        int t = 0;
         for (int i = 0; i < prizes.Count; i++)
         {
-            prizes[i].RecalculateGold(items[t].quantity);
-            t++;
+            prizes[i].RecalculateGold(items[i].quantity);
         }
     }
 
     void Start()
     {
-        int j = 0;
         prizes = new List<RoulettePrize>();
         // The seventh slot gets a random amount from 15 to 24 each run, since the int Range
         // excludes its top.
@@ -37,16 +34,15 @@ public class RouletteManager : MonoBehaviour
             RouletteItem item = items[i];
             // Slices are spread evenly; with 8 items each one is 45 degrees, turned clockwise by
             // the negative angle.
-            float angle = 360.0f * ((float)j / (float)items.Length);
+            float angle = 360.0f * ((float)i / items.Length);
             GameObject g = Instantiate(prefab, new Vector3(0, 0, 0), Quaternion.Euler(0, 0, -angle), par.transform);
-            g.name = "Prize" + (j + 1);
+            g.name = "Prize" + (i + 1);
             RoulettePrize r = g.GetComponent<RoulettePrize>();
             prizes.Add(r);
             Sprite s = gold;
             if (item.type == RewardManager.RewardType.crystals) { s = crystals; }
             r.ItemInit(item.type, item.chance, angle, s, item.quantity);
             roulette.roulettePrizes.Add(r);
-            j++;
         }
     }
 
