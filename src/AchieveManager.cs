@@ -48,8 +48,8 @@ public class AchieveManager : MonoBehaviour
     [SerializeField] UIScrollView scrollView;
     public List<AchieveInfo> achieveInfos; 
     public Achieve[] achieves;
-    WaitForSeconds cardDelay;
-    GameObject s;
+    WaitForSeconds rowDelay;
+    GameObject row;
 
     /// <summary>
     /// Creates one achievement row per frame-ish tick to spread the cost. achieveInfos and
@@ -59,9 +59,9 @@ public class AchieveManager : MonoBehaviour
     {
         for (int i=0; i < (int)Type.TotalCards+1; i++)
         {
-            yield return cardDelay;
-            s = Instantiate(achievePrefab, par.gameObject.transform);
-            achieves[i] = s.GetComponent<Achieve>();
+            yield return rowDelay;
+            row = Instantiate(achievePrefab, par.gameObject.transform);
+            achieves[i] = row.GetComponent<Achieve>();
             achieves[i].type = (Type)i;
             achieves[i].achieveName = achieveInfos[i].names;
             achieves[i].localizator.textAsset = textAssets[i];
@@ -73,7 +73,7 @@ public class AchieveManager : MonoBehaviour
             }
 
             achieves[i].Load();
-            s.GetComponent<UIDragScrollView>().scrollView = scrollView;
+            row.GetComponent<UIDragScrollView>().scrollView = scrollView;
 
             // Lays out the table once, after the last row exists.
             if (i == (int)Type.TotalCards)
@@ -86,7 +86,7 @@ public class AchieveManager : MonoBehaviour
 
     private void Start()
     {
-        cardDelay = new WaitForSeconds(0.01f);
+        rowDelay = new WaitForSeconds(0.01f);
         StartCoroutine(InstantiateAchOptimized());
         par.Reposition();
     } 

@@ -51,7 +51,7 @@ public class SettingsManager : MonoBehaviour
         }
     }
 
-    private void SaveM()
+    private void SaveMusic()
     {
         // Only music mutes the SoundPlayer. The effects flag is read by FloatingText.
         SoundPlayer.Instance.MuteSounds(!isMusic);
@@ -64,7 +64,7 @@ public class SettingsManager : MonoBehaviour
             PlayerPrefs.SetInt("MusicOn", 0);
         }
     }
-    private void SaveE()
+    private void SaveEffects()
     {
         if (isEffect)
         {
@@ -82,7 +82,7 @@ public class SettingsManager : MonoBehaviour
         musicIcon.sprite2D = musicOn;
         btnMusicOn.SetActive(true);
         btnMusicOff.SetActive(false);
-        SaveM();
+        SaveMusic();
     }
     public void ToggleMusicOff()
     {
@@ -90,7 +90,7 @@ public class SettingsManager : MonoBehaviour
         musicIcon.sprite2D = musicOff;
         btnMusicOn.SetActive(false);
         btnMusicOff.SetActive(true);
-        SaveM();
+        SaveMusic();
     }
 
     public void ToggleEffectsOn()
@@ -99,7 +99,7 @@ public class SettingsManager : MonoBehaviour
         effectIcon.sprite2D = effectOn;
         btnEffectOn.SetActive(true);
         btnEffectOff.SetActive(false);
-        SaveE();
+        SaveEffects();
     }
     public void ToggleEffectsOff()
     {
@@ -107,6 +107,6 @@ public class SettingsManager : MonoBehaviour
         effectIcon.sprite2D = effectOff;
         btnEffectOn.SetActive(false);
         btnEffectOff.SetActive(true);
-        SaveE();
+        SaveEffects();
     }
 }
