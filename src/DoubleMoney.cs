@@ -8,7 +8,7 @@ public class DoubleMoney : MonoBehaviour
 {
     [SerializeField] float duration = 300;
     bool isWaiting;
-    float timeLeft;
+    static float timeLeft;
 
     void OnEnable()
     {
@@ -41,8 +41,9 @@ public class DoubleMoney : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs on GameController, so the x2 lasts when the ad menu is closed. A video while it runs
-    /// adds its time, and the x2 ends once, when all the time is used.
+    /// Runs on GameController, so the x2 lasts when the ad menu is closed. The time left is shared
+    /// by every ad menu, so a video while it runs adds its time, and the x2 ends once, when all the
+    /// time is used.
     /// </summary>
     IEnumerator X2()
     {

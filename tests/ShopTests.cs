@@ -155,11 +155,14 @@ public class ShopTests
         Assert.Equal("X2.00", Play.Text("Bonus"));
         Play.Do("call GameController.TapMoneyPlayer");
         Assert.Equal(2 * 2 * gc.globalPassiveBoost, gc.money - money, 1);
-        Play.Wait(200);
+        Play.Do("hide AdMenu(Clone)");
+        Play.Wait(100);
+        Play.Do("call AdsManager.OpenAdvPopup false");
         Play.Do("click DoubleMoney");
-        Play.Wait(399);
+        Play.Do("hide AdMenu(Clone)");
+        Play.Wait(495);
         Assert.Equal("X2.00", Play.Text("Bonus"));
-        Play.Wait(2);
+        Play.Wait(10);
         Assert.Equal("X1.00", Play.Text("Bonus"));
     }
 
